@@ -235,7 +235,7 @@ namespace IpptCtrl.FlexibleKey
 
             switch (ProductType)
             {
-                case FKeyProductType.NT136_FKey:
+                case FKeyProductType.NT136:
                     mItemList = new FKeyDataItem[FKEY_NT136_KEYS];
                     mConfigDialog = new FKeyConfigNT136();
                     mPageController.ItemsMax = FKEY_NT136_KEYS;
@@ -392,7 +392,7 @@ namespace IpptCtrl.FlexibleKey
             mItemList[inNumber].IsBatchedUpdated = false;
 
             // NT136 keys never take their label from the PBX, whatever inFromPbx says.
-            if (ProductType == FKeyProductType.NT136_FKey)
+            if (ProductType == FKeyProductType.NT136)
             {
                 mItemList[inNumber].IsDataFromPbx = false;
             }
