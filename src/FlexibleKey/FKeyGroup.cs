@@ -403,7 +403,7 @@ namespace IpptCtrl.FlexibleKey
             OnDataItemChanged(mItemList[inNumber].Number);
         }
         /// <summary>
-        /// Null is ignored; the item's Number is passed on as the index.
+        /// Null is ignored; the item's 1-based Number gives the index, Number - 1.
         /// </summary>
         public void SetData(FKeyDataItem inDataItem)
         {
@@ -411,7 +411,7 @@ namespace IpptCtrl.FlexibleKey
             {
                 return;
             }
-            SetData(inDataItem.Number, inDataItem.Label, inDataItem.IsDataFromPbx,
+            SetData(inDataItem.Number - 1, inDataItem.Label, inDataItem.IsDataFromPbx,
                 inDataItem.IsNumbered, inDataItem.ForeColor, inDataItem.BackColor);
         }
         /// <summary>
@@ -808,7 +808,7 @@ namespace IpptCtrl.FlexibleKey
         /// <summary>
         /// fkey counts slots across pages: 0-23 on the first page, 24 and up on the second, so fkey
         /// 30 is slot 6 on the second page. Keys above 23 switch away from the first page; keys
-        /// below 23 switch back from a later page. State 1 opens the edit dialog, state 2 asks
+        /// 0-23 switch back from a later page. State 1 opens the edit dialog, state 2 asks
         /// before clearing the user label, and any other value only does the page handling.
         /// </summary>
         public void ViewEditWind(int state, int fkey)
@@ -825,7 +825,7 @@ namespace IpptCtrl.FlexibleKey
                     OnPageSwitchButtonClick(null, null);
                 }
             }
-            else if (first >= KeyIndexMax && mSelectedLabel < KeyIndexMax)
+            else if (first >= KeyIndexMax && mSelectedLabel <= KeyIndexMax)
             {
                 OnPageSwitchButtonClick(null, null);
             }
