@@ -138,11 +138,11 @@ namespace IpptCtrl.Tests
         }
 
         /// <summary>
-        /// Runs the message loop until inDone is true or two and a half seconds have passed.
+        /// Runs the message loop until inDone is true or inMilliseconds have passed.
         /// </summary>
-        public static bool PumpUntil(Func<bool> inDone)
+        public static bool PumpUntil(Func<bool> inDone, int inMilliseconds = 2500)
         {
-            DateTime end = DateTime.Now.AddMilliseconds(2500);
+            DateTime end = DateTime.Now.AddMilliseconds(inMilliseconds);
             while (!inDone() && DateTime.Now < end)
             {
                 Application.DoEvents();
