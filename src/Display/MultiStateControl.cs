@@ -135,6 +135,8 @@ namespace IpptCtrl.Display
 			// Set the states
 			DisabledIndex	= inDisabledState;
 			State			= inInitialState;
+			// The images may have changed while the state stayed, so repaint either way
+			Invalidate();
 
 			// Done
 			return true;

@@ -41,17 +41,17 @@ namespace IpptCtrl.FlexibleKey
             get { return mPageCurrent; }
         }
         /// <summary>
-        /// Recomputed on each read. 48 items at 24 per page give 2 pages, and 24 items give 1. With
-        /// ItemsPerPage at zero the result is 1.
+        /// Recomputed on each read. 48 items at 24 per page give 2 pages, 24 items give 1, and a
+        /// partial last page counts as a page. With ItemsMax or ItemsPerPage at zero the result is 1.
         /// </summary>
         public UInt32 Maximum
         {
             get
             {
                 mPageMax = 1;
-                if (ItemsPerPage > 0)
+                if (ItemsPerPage > 0 && ItemsMax > 0)
                 {
-                    mPageMax = (UInt32)(ItemsMax / ItemsPerPage + 0.5);
+                    mPageMax = (UInt32)Math.Ceiling((double)ItemsMax / ItemsPerPage);
                 }
                 return mPageMax;
             }

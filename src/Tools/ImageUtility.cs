@@ -124,6 +124,7 @@ namespace IpptCtrl.Tools
 				if (refImage != null)
 				{
 					refImage.Dispose();
+					refImage = null;
 				}
 				// Get the Image Object.
 				refImage = (System.Drawing.Image) aRM.GetObject(inResName);

@@ -53,6 +53,22 @@ namespace IpptCtrl.Tests
             uint current = 9, first = 9, items = 9;
             Assert.False(pages.NextPage(ref current, ref first, ref items));
             Assert.Equal(new uint[] { 0, 0, 24 }, new uint[] { current, first, items });
+
+            pages.ItemsMax = 0;
+            Assert.False(pages.NextPage(ref current, ref first, ref items));
+            Assert.Equal(new uint[] { 0, 0, 0 }, new uint[] { current, first, items });
+        }
+
+        [Fact]
+        public void PageControllerShowsAPartialLastPage()
+        {
+            FKeyPageController pages = new FKeyPageController();
+            pages.ItemsMax = 30;
+            uint current = 0, first = 0, items = 0;
+            Assert.True(pages.NextPage(ref current, ref first, ref items));
+            Assert.Equal(new uint[] { 1, 24, 6 }, new uint[] { current, first, items });
+            Assert.True(pages.NextPage(ref current, ref first, ref items));
+            Assert.Equal(new uint[] { 0, 0, 24 }, new uint[] { current, first, items });
         }
 
         [Fact]

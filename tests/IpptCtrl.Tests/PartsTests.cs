@@ -94,6 +94,11 @@ namespace IpptCtrl.Tests
                 Assert.False(control.SetStates(null, 1, 1));
                 control.Enabled = true;
                 Assert.Equal(Color.FromArgb(224, 160, 32).ToArgb(), Ui.Pixel(control));
+
+                bool repainted = false;
+                control.Invalidated += delegate { repainted = true; };
+                control.SetStates(new string[] { "page_02.png", "page_01.png", "page_00.png" }, 2, 0);
+                Assert.True(repainted);
             }
         }
 
@@ -130,9 +135,11 @@ namespace IpptCtrl.Tests
             Assert.Equal(new Size(14, 12), image.Size);
             Assert.False(ImageUtility.LoadImage(library, "IpptCtrl.IpptImages", "", ref image));
             Assert.NotNull(image);
+            Assert.False(ImageUtility.LoadImage(library, "IpptCtrl.Missing", "page_01.png", ref image));
+            Assert.Null(image);
+            Assert.True(ImageUtility.LoadImage(library, "IpptCtrl.IpptImages", "page_01.png", ref image));
             Assert.False(ImageUtility.LoadImage(library, "IpptCtrl.IpptImages", "none.png", ref image));
             Assert.Null(image);
-            Assert.False(ImageUtility.LoadImage(library, "IpptCtrl.Missing", "page_01.png", ref image));
         }
 
         private class StepRecorder : IPulsable
