@@ -151,8 +151,8 @@ namespace IpptCtrl.FlexibleKey
         }
 
         /// <summary>
-        /// The region, context menu and tooltip are not children in Controls, so they are released
-        /// here.
+        /// The region, context menu, tooltip and config dialog are not children in Controls, so they
+        /// are released here.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -172,6 +172,11 @@ namespace IpptCtrl.FlexibleKey
                 {
                     mToolTip.Dispose();
                     mToolTip = null;
+                }
+                if (mConfigDialog != null)
+                {
+                    mConfigDialog.Dispose();
+                    mConfigDialog = null;
                 }
             }
             base.Dispose(disposing);
@@ -229,6 +234,15 @@ namespace IpptCtrl.FlexibleKey
         /// </summary>
         protected void Initialize()
         {
+            // The slots and dialog of the previous type are released; the page controls are reused.
+            if (mKeyList != null)
+            {
+                foreach (FKeyGroupItem item in mKeyList)
+                {
+                    item.Dispose();
+                }
+                mConfigDialog.Dispose();
+            }
             Controls.Clear();
             mPageController = new FKeyPageController();
             mKeyList = new FKeyGroupItem[FKEY_NT136_KEYS];
