@@ -11,7 +11,7 @@ namespace IpptCtrl.FlexibleKey
         /// <summary>
         /// Delegate event for notification that key data changed
         /// </summary>
-        public delegate void DataItemChangedHandler(int mKeyNumber);
+        public delegate void DataItemChangedHandler(int inKeyNumber);
 
         /// <summary>
         /// notification that key data changed

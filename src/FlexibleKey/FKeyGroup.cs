@@ -131,14 +131,14 @@ namespace IpptCtrl.FlexibleKey
         }
 
         /// <summary>
-        /// mKeyNumber in this event is the zero-based item index, not the 1-based key number.
+        /// inItemIndex is the zero-based item index, not the 1-based key number.
         /// </summary>
-        public delegate void DataUpdateHandler(int mKeyNumber, FKeyDataItem mItemList);
+        public delegate void DataUpdateHandler(int inItemIndex, FKeyDataItem inDataItem);
         public event DataUpdateHandler DataUpdated;
         /// <summary>
         /// Receives the zero-based item index of the pressed key on the current page.
         /// </summary>
-        public delegate void FKeyClickHandler(int mKeyNumber);
+        public delegate void FKeyClickHandler(int inItemIndex);
         public event FKeyClickHandler FKeyClicked;
         public delegate void PageClickHandler();
         public event PageClickHandler PageClicked;
@@ -620,29 +620,29 @@ namespace IpptCtrl.FlexibleKey
         }
 
         /// <summary>
-        /// mKeyNumber is 1-based and must name an existing item, since it indexes mItemList. The
+        /// inKeyNumber is 1-based and must name an existing item, since it indexes mItemList. The
         /// first and last slot numbers bound the keys on the current page (25-48 on the second page
         /// of 48), so off-page keys skip the slot search. DataUpdated is raised for off-page keys
         /// too.
         /// </summary>
-        private void OnDataItemChanged(int mKeyNumber)
+        private void OnDataItemChanged(int inKeyNumber)
         {
-            if (mKeyNumber >= mKeyList[KeyIndexMin].Label.Number
-                && mKeyNumber <= mKeyList[KeyIndexMax].Label.Number)
+            if (inKeyNumber >= mKeyList[KeyIndexMin].Label.Number
+                && inKeyNumber <= mKeyList[KeyIndexMax].Label.Number)
             {
                 for (int i = KeyIndexMin; i <= KeyIndexMax; ++i)
                 {
-                    if (mKeyList[i].Label.Number == mKeyNumber)
+                    if (mKeyList[i].Label.Number == inKeyNumber)
                     {
                         // update an on-panel key label since the data item is changed
-                        UpdateKeyLabel(i, mKeyNumber - 1);
+                        UpdateKeyLabel(i, inKeyNumber - 1);
                         break;
                     }
                 }
             }
             if (DataUpdated != null)
             {
-                DataUpdated(mKeyNumber - 1, mItemList[mKeyNumber - 1]);
+                DataUpdated(inKeyNumber - 1, mItemList[inKeyNumber - 1]);
             }
         }
 
@@ -675,10 +675,10 @@ namespace IpptCtrl.FlexibleKey
             }
 
             mIsConfigShow = true;
-            DialogResult mResult = mConfigDialog.ShowDialog();
+            DialogResult result = mConfigDialog.ShowDialog();
             mIsConfigShow = false;
 
-            if (mResult == DialogResult.OK)
+            if (result == DialogResult.OK)
             {
                 mItemList[index].IsBatchedUpdated = true;
                 mItemList[index].BackColor = mConfigDialog.UserBackColor;
