@@ -245,7 +245,7 @@ namespace IpptCtrl.FlexibleKey
             }
             Controls.Clear();
             mPageController = new FKeyPageController();
-            mKeyList = new FKeyGroupItem[FKEY_NT136_KEYS];
+            mKeyList = new FKeyGroupItem[FKEY_DISPLAY_KEYS];
 
             switch (ProductType)
             {
@@ -798,7 +798,7 @@ namespace IpptCtrl.FlexibleKey
             uint current = 0, first = 0, items = 0;
             mPageController.NextPage(ref current, ref first, ref items);
             int pageMaxItemCount = (int)(first + items);
-            int filledCount = (int)(first);
+            int filledCount = (int)first;
             for (int i = KeyIndexMin; i <= KeyIndexMax; ++i)
             {
                 mKeyList[i].Label.Number = 0;

@@ -74,7 +74,7 @@ namespace IpptCtrl.FlexibleKey
         public bool NextPage(ref UInt32 refCurrent, ref UInt32 refFirst, ref UInt32 refItems)
         {
             UInt32 tempCurrent = mPageCurrent;
-            mPageCurrent = (++mPageCurrent) % Maximum;
+            mPageCurrent = (mPageCurrent + 1) % Maximum;
             refCurrent = mPageCurrent;
             refFirst = mPageCurrent * ItemsPerPage;
             if ((ItemsMax - refFirst) < ItemsPerPage)

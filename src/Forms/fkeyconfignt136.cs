@@ -66,7 +66,7 @@ namespace IpptCtrl.Forms
 			// 
 			// mchkKeyNumber
 			// 
-			this.mchkKeyNumber.Location = new System.Drawing.Point(18, 60 + 2);
+			this.mchkKeyNumber.Location = new System.Drawing.Point(18, 62);
 			this.mchkKeyNumber.Name = "mchkKeyNumber";
 			this.mchkKeyNumber.Size = new System.Drawing.Size(392, 24);
 			this.mchkKeyNumber.TabIndex = 2;

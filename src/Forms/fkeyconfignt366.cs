@@ -179,7 +179,7 @@ namespace IpptCtrl.Forms
 		{
 			InitializeComponent();
 		}
-		#region Methdo for extending Dialog
+		#region Method for extending Dialog
 		public override bool UserNumbered
 		{
 			get {return mchkKeyNumber.Checked;}

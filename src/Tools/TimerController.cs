@@ -145,7 +145,7 @@ namespace IpptCtrl.Tools
 				// Any already hooked listeners ?
 				if (mListeners.Count > 0)
 				{
-					// Prun.
+					// Prune.
 					mListeners.Clear();
 
 					// Disable timer.
